@@ -1,30 +1,8 @@
 namespace M_B_Re {
     using static GameSystem;
     using static SpriteSystem;
-    using static GetParameter;
 
     public partial class GameElement {
-        static int o_f;
-        static int o_h;
-        static int o_ad;
-        static int o_mn;
-        static int o_x;
-        static int o_y;
-        static int o_hn;
-        static int get_h;
-        static int get_ad;
-        static int get_x;
-        static int get_y;
-        static int get_nm;
-        static int nw_nm;
-        static int m_ship_x;
-        static int m_ship_y;
-        public static int SYS_timer;
-        public static int stage;
-        static int BASE_SCORE;
-        static int ATK_LEVEL;
-
-        public static bool SPR_GET_RET = false;
 
         public static bool Hchk_OBJ(int x, int y, int l) {
             Set_OBJ_Param(nw_nm);

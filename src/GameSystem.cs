@@ -1327,7 +1327,7 @@ namespace M_B_Re {
 					// After the increment, o_pr[,0] is 1..6, so m is read at indexes 3..8.
 					SPR_GET_CV(i, 23, m[o_pr[i, 0] + (2)], 4);
 					if (SPR_GET_RET) {
-						SpriteSystem.spr_f[SpriteSystem.spe]=SpriteSystem.spr_f[SpriteSystem.spe] | 24;
+						SpriteSystem.spr_f[SpriteSystem.spe]=(short)(SpriteSystem.spr_f[SpriteSystem.spe] | 24);
 						SpriteSystem.spr_pr[SpriteSystem.spe, 4] =  128;
 					}
 					break;
