@@ -1996,8 +1996,7 @@ namespace M_B_Re {
 			for(int x=0;x<4;x++)get_dh[x] = GameSystem.Read_OBJ_dh(i,x);
 			for(int x=0;x<8;x++)get_st[x] = GameSystem.Read_OBJ_st(i,x);
 			get_a[0] = GameSystem.Read_OBJ_a(i,0);
-			// The advance value read back is 100 more than the one stored.
-			get_ad = 100 + GameSystem.Read_OBJ_ad(i);
+			get_ad = GameSystem.Read_OBJ_ad(i);
 			get_mn = GameSystem.Read_OBJ_mn(i);
 			get_mid = GameSystem.Read_OBJ_mid(i);
 			get_id = GameSystem.Read_OBJ_id(i);
