@@ -36,8 +36,8 @@ static class Game
 		while (AppMain.Frame_ct < end) { AppMain.Update(); AppMain.Render(); }
 	}
 
-	// A press: held for two updates, then released for two.
-	public static void Press(string line) { Hold(line); Hold(""); }
+	// A press: released for an update, held for two, released for one.
+	public static void Press(string line) { Hold("", 1); Hold(line); Hold("", 1); }
 
 	public static void Until(Func<bool> done, int max, string line = "")
 	{

@@ -75,4 +75,36 @@ public class MenuTests
 		Assert.Equal(2, GameSystem.sys_data[3]);
 		Assert.Equal(1, GameSystem.sys_data[16]);
 	}
+
+	// Jobs 4 and 5: two levels and no stage select before a run is completed; all four levels and
+	// the stage select after.
+	[Fact]
+	public void LevelsAndStageSelectUnlockAfterACompletedRun()
+	{
+		Game.Start();
+		Game.ToTitle();
+		Game.Press("Triangle");
+		Game.Press("Triangle");
+		Assert.Equal(2, AppMain.title_mode);
+		Assert.Equal(new[] { "EASY", "NORMAL" }, Game.Rows());
+		Game.Press("Triangle");
+		Assert.Equal(8, AppMain.title_mode);
+		Assert.Equal(0, GameSystem.stage);
+
+		Game.Start();
+		GameSystem.sys_data[10] = 1;
+		Game.ToTitle();
+		Game.Press("Triangle");
+		Game.Press("Triangle");
+		Assert.Equal(new[] { "EASY", "NORMAL", "HARD", "EXTREME" }, Game.Rows());
+		Game.Press("Down");
+		Game.Press("Triangle");
+		Assert.Equal(2, GameSystem.sys_data[1]);
+		Assert.Equal(4, AppMain.title_mode);
+		Assert.Equal(new[] { stage_tbl.stage_name_s[0, 0], stage_tbl.stage_name_s[1, 0], stage_tbl.stage_name_s[2, 0], stage_tbl.stage_name_s[8, 0] }, Game.Rows());
+		for (int d = 0; d < 3; d++) Game.Press("Down");
+		Game.Press("Triangle");
+		Assert.Equal(8, GameSystem.stage);
+		Assert.Equal(8, AppMain.title_mode);
+	}
 }
