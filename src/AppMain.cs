@@ -332,7 +332,7 @@ Stm=stopwatch.ElapsedTicks;
 			// The text is drawn twice, one pixel apart, for a shadow.
 			SpriteSystem.Spr_str_C( 360, 192, 9, "‐ PAUSE ‐",2,4,128);
 			SpriteSystem.Spr_str_C( 361, 193, 9, "‐ PAUSE ‐",2,4,128);
-			SpriteSystem.Spr_str_C( 360, 256,9, "[SELECT] EXIT",0,3,128);
+			SpriteSystem.Spr_str_C( 360, 256,9, "[R] EXIT",0,3,128);
 	}
 		}
 
@@ -2205,6 +2205,7 @@ texture_pr[19,6]=512;
  for ( int i=0;i<8;i++ ) {
  load_image(48+i,"n"+i+".png",4,4);
 }
+load_image(77,"e61.png",4,2);
  sound[0]= new Sound("/Application/sound/se001.wav");soundPlayer[0]=sound[0].CreatePlayer();
  sound[3]= new Sound("/Application/sound/se003.wav");soundPlayer[3]=sound[3].CreatePlayer();
  sound[4]= new Sound("/Application/sound/se004.wav");soundPlayer[4]=sound[4].CreatePlayer();

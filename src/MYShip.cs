@@ -127,7 +127,7 @@ namespace M_B_Re
                             get_x = o_x;
                             get_y = o_y;
                             get_pr[1] = 4;
-                            o_pr[2] = 12;
+                            get_pr[2] = 12;
                             get_pr[6] = 5;
                             // Six particles spread 22 steps apart (about 62°) from a random start,
                             // wrapped to 0..127.
