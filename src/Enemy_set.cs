@@ -258,7 +258,7 @@ namespace M_B_Re
 
 		// Position and health of a new enemy: o_hm = o_h, the totals packed as Set_G_OBJ_Param
 		// packs them (no field), and the fields OBJ_Parm_Reset leaves as they were.
-		private static void Put(int n, int x, int y, int h) {
+		internal static void Put(int n, int x, int y, int h) {
 			GameSystem.Write_OBJ_x(n, x);
 			GameSystem.Write_OBJ_y(n, y);
 			GameSystem.Write_OBJ_z(n, 0);

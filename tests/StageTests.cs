@@ -34,22 +34,12 @@ public class StageTests
 		Assert.Contains(stage_tbl.stage_name[0, 0], Game.Shown());
 	}
 
-	// Creates an enemy as the spawner does: flag 8, the health totals packed as Set_G_OBJ_Param
-	// packs them, and the first-frame fields the kind reads.
+	// Creates an enemy as the spawner does, with the first-frame fields the kind reads.
 	static int Spawn(short kind, int x, int y, int h, params int[] pr)
 	{
 		int n = GameSystem.Get_OBJ(8, kind);
 		Assert.NotEqual(0xffff, n);
-		GameSystem.Write_OBJ_x(n, x);
-		GameSystem.Write_OBJ_y(n, y);
-		GameSystem.Write_OBJ_z(n, 0);
-		GameSystem.Write_OBJ_gn(n, 0);
-		GameSystem.Write_OBJ_h(n, h);
-		GameSystem.Write_OBJ_hm(n, h);
-		GameSystem.Write_OBJ_dh(n, 0, ((h >> 2) << 16) + (h >> 2));
-		GameSystem.Write_OBJ_dh(n, 2, (h >> 1) << 16);
-		GameSystem.Write_OBJ_dh(n, 3, 0);
-		for (int s = 0; s < 7; s++) GameSystem.Write_OBJ_st(n, s, 0);
+		Enemy_set.Put(n, x, y, h);
 		for (int p = 0; p + 1 < pr.Length; p += 2) GameSystem.Write_OBJ_pr(n, pr[p], pr[p + 1]);
 		return n;
 	}
