@@ -33,7 +33,8 @@ public class MenuTests
 		Assert.Equal(0, AppMain.title_mode);
 	}
 
-	// Jobs 3 and 12: options chosen in the submenus are saved on leaving and restored at the next start.
+	// Jobs 3 and 12: options chosen in the submenus are saved on leaving, with the high scores, and
+	// restored at the next start.
 	[Fact]
 	public void OptionsAreSavedAndRestoredAtNextStart()
 	{
@@ -45,6 +46,7 @@ public class MenuTests
 		Assert.Equal(14, AppMain.title_mode);
 		Assert.Equal(new[] { "G-LEVEL SET UP", "CONTROL SET UP", "CREDIT", "- RETURN -" }, Game.Rows());
 
+		GameSystem.hi_sc[0, 1, 32] = 1234;
 		Game.Press("Triangle");
 		Assert.Equal(15, AppMain.title_mode);
 		Game.Press("Down");
@@ -74,6 +76,9 @@ public class MenuTests
 		Game.Start(keepSave: true);
 		Assert.Equal(2, GameSystem.sys_data[3]);
 		Assert.Equal(1, GameSystem.sys_data[16]);
+		Game.ToTitle();
+		Game.Hold("", 1);
+		Assert.Contains("1234", Game.Shown());
 	}
 
 	// Jobs 4 and 5: two levels and no stage select before a run is completed; all four levels and
