@@ -161,12 +161,7 @@ namespace M_B_Re
 		}
 
 		public static bool SPR_GET_CV (int i,int p,int pr0,int z) {
-			int c=0;SPR_GET_RET=true;
-			if((i&65536)!=0){
-				i&=~65536;
-				c=32768;
-			}
-			if(SpriteSystem.spr_get_p(c,0,p,360+o_x/500,240+o_y/500,z,pr0)==-1)SPR_GET_RET=false;return SPR_GET_RET;
+			return SPR_GET_CV(i,p,pr0,o_x,o_y,z);
 		}
 		public static bool SPR_GET_CV (int i,int p,int pr0,int x,int y,int z) {
 			int c=0;SPR_GET_RET=true;
@@ -177,12 +172,7 @@ namespace M_B_Re
 			if(SpriteSystem.spr_get_p(c,0,p,360+x/500,240+y/500,z,pr0)==-1)SPR_GET_RET=false;return SPR_GET_RET;
 		}
 		public static bool SPR_GET_CV (int i,int p,int z) {
-			int c=0;SPR_GET_RET=true;
-			if((i&65536)!=0){
-				i&=~65536;
-				c=32768;
-			}
-			if(SpriteSystem.spr_get(c,0,p,360+o_x/500,240+o_y/500,z)==-1)SPR_GET_RET=false;return SPR_GET_RET;
+			return SPR_GET_CV(i,p,o_x,o_y,z);
 		}
 		public static bool SPR_GET_CV (int i,int p,int x,int y,int z) {
 			int c=0;SPR_GET_RET=true;
@@ -202,24 +192,19 @@ namespace M_B_Re
 
 		// A volley of kind-34 shots at angle rt, fanned 4 steps apart: three of them.
 		private static void ALG_SUB_Hornet_BLT (int i,int rt) {
-			for(int eb=0;eb<3;eb++){
-				if(Get_OBJ3(0,34)!=0xffff){
-					get_pr[4]=6;
-					get_x=o_x+2000;
-					get_y=o_y;
-					get_pr[0]=(rt+(eb-1)*4)&127;
-					Set_G_OBJ_Param(get_nm);
-				}
-			}
+			Hornet_Volley(3,rt);
 		}
 		// The stronger volley for counts 2 and 3: five shots, the outer ones faster.
 		private static void ALG_SUB_Hornet_BLT2 (int i,int rt) {
-			for(int eb=0;eb<5;eb++){
+			Hornet_Volley(5,rt);
+		}
+		private static void Hornet_Volley (int n,int rt) {
+			for(int eb=0;eb<n;eb++){
 				if(Get_OBJ3(0,34)!=0xffff){
-					get_pr[4]=6+Math.Abs(eb-2)/2;
+					get_pr[4]=6+Math.Abs(eb-n/2)/2;
 					get_x=o_x+2000;
 					get_y=o_y;
-					get_pr[0]=(rt+(eb-2)*4)&127;
+					get_pr[0]=(rt+(eb-n/2)*4)&127;
 					Set_G_OBJ_Param(get_nm);
 				}
 			}

@@ -7,7 +7,7 @@ namespace Sce.PlayStation.Core.Audio
 {
 	public class Sound
 	{
-		internal string name;
+		private string name;
 
 		public Sound(string path) { Host.File(path); name = Path.GetFileName(path); }
 
@@ -25,7 +25,7 @@ namespace Sce.PlayStation.Core.Audio
 
 	public class Bgm : IDisposable
 	{
-		internal string name;
+		private string name;
 
 		public Bgm(string path) { Host.File(path); name = Path.GetFileName(path); }
 
