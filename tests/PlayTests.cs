@@ -99,8 +99,11 @@ public class PlayTests : IDisposable
 		int end = AppMain.Frame_ct + 1200;
 		while (GameSystem.Frag == 0) {
 			Assert.True(AppMain.Frame_ct < end, "no item picked up");
-			// Items drift left faster than the ship flies: it waits at the left edge in line.
+			// Items drift left faster than the ship flies: it waits at the left edge in line. Jointed
+			// bodies drop them when their pieces are shot off, so with none about it lines up with
+			// the nearest body.
 			int[] it = All(n => Kind(n) == 3 && GameSystem.Read_OBJ_x(n) > GameSystem.Read_OBJ_x(m)).OrderBy(n => GameSystem.Read_OBJ_x(n)).ToArray();
+			if (it.Length == 0) it = All(n => Kind(n) >= 8 && Kind(n) <= 16 && GameSystem.Read_OBJ_h(n) > 0).OrderBy(n => GameSystem.Read_OBJ_x(n)).ToArray();
 			if (it.Length == 0) Game.Hold("Square", 1);
 			else Steer(-150000, GameSystem.Read_OBJ_y(it[0]));
 		}
