@@ -27,14 +27,15 @@ namespace Sce.PlayStation.Core.Input
 		public static GamePadData GetData(int index) { return data; }
 
 		// One line: the buttons held from now on, by name (`Triangle Right`), and LX=/LY= for the
-		// left stick; an empty line releases everything.
+		// left stick; an empty line releases everything, and a word that names no button is skipped.
 		public static void Hold(string line)
 		{
 			data = new GamePadData();
 			foreach (string w in line.Split(' ', StringSplitOptions.RemoveEmptyEntries)) {
 				if (w.StartsWith("LX=")) data.AnalogLeftX = float.Parse(w.Substring(3), CultureInfo.InvariantCulture);
 				else if (w.StartsWith("LY=")) data.AnalogLeftY = float.Parse(w.Substring(3), CultureInfo.InvariantCulture);
-				else data.Buttons |= Enum.Parse<GamePadButtons>(w);
+				else if (Enum.TryParse(w, out GamePadButtons b)) data.Buttons |= b;
+				else Console.Error.WriteLine("no button named " + w);
 			}
 		}
 	}
