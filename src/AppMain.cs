@@ -1892,7 +1892,7 @@ public static void Draw_Line(int x, int y, int x2, int y2,uint c0, uint c1){
 			_x2, _y2, 0f,
   };
 
-VertexBuffer vertexBuffer = new VertexBuffer (2, VertexFormat.Float3);
+VertexBuffer vertexBuffer = new VertexBuffer (2, VertexFormat.Float3, VertexFormat.Float4);
 		vertexBuffer.SetVertices (0, vertex_data);
 
   if ( ALPHA_MODE==0 ) {

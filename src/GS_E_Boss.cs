@@ -895,8 +895,8 @@ namespace M_B_Re {
 					// These two checks fix the remembered direction when the heading wraps between
 					// 0 and 127, where a plain comparison of before and after gives the wrong
 					// answer.
-					if(o_pr_ex[0]==0&&s3==127)o_st[6]&=~65536;
-					if(o_pr_ex[0]==127&&s3==0)o_st[6]|=65536;
+					if(o_pr_ex[0]==0&&s3==127)o_st[6]|=65536;
+					if(o_pr_ex[0]==127&&s3==0)o_st[6]&=~65536;
 				}
 				// Example: size 12000 gives s4 = 7200, so the hit box passed to Hchk_OBJ is 11200
 				// on each axis.
@@ -1646,9 +1646,10 @@ namespace M_B_Re {
 					get_pr[BOSS_C_ATK9]=(stage_tbl.Joint_init_pt[p_nm][(x)][(1)]);
 					get_pr[BOSS_C_ATK10]=(stage_tbl.Joint_init_pt[p_nm][(x)][(2)]);
 					Set_G_OBJ_Param(get_nm);
+					O_mem[(s0*2)]=get_nm;
+					O_mem[(s0*2)+1]=GameSystem.Read_OBJ_id(get_nm);
 				}
-				O_mem[(s0*2)]=get_nm;
-				O_mem[(s0*2)+1]=GameSystem.Read_OBJ_id(get_nm);
+				else O_mem[(s0*2)]=O_mem[(s0*2)+1]=0;
 			}
 			return true;
 		}

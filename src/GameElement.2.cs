@@ -674,9 +674,8 @@ namespace M_B_Re {
 				}
 				break;
 			case 14:	//No.3-1
-				// Variant pr[8] == 4 has no attached parts and returns early. return skips the
-				// shared write back, so any changes made to the working copies in this branch are
-				// lost.
+				// Variant pr[8] == 4 has no attached parts and leaves the switch early, to the
+				// shared write back.
 				if (o_pr[8] == 4)
 				{
 					// Bomber B
@@ -789,7 +788,7 @@ namespace M_B_Re {
 						o_pr[15] -= 1;
 						Status_Bar(o_x,o_y,-50,-32,o_h>>2,o_dh[1]>>2,o_dh[0]&0x0000ffff,o_dh[0]>>16&0x0000ffff);
 					}
-					return;
+					break;
 				}
 				if (o_pr[8] == 5) JOP_NM = 3;
 				else JOP_NM = 2;
@@ -2051,7 +2050,7 @@ namespace M_B_Re {
 				// horizontal or vertical.
 				if (o_pr[0] < 8 || o_pr[0] > 120 || (o_pr[0] > 56 && o_pr[0] < 72)) x1 = 1250;
 				else if ((o_pr[0] > 24 && o_pr[0] < 48) || (o_pr[0] > 88 && o_pr[0] < 104)) y1 = 1250;
-				if (GameSystem.Read_OBJ_pr(my_nm, 7) == 0 && m_ship_x < o_x + 4500 - x1 && m_ship_x >= o_x - 4500 - x1 && m_ship_y < o_y + 5500 - y1 && m_ship_y >= o_y - 5500 - y1)
+				if (GameSystem.Read_OBJ_pr(my_nm, 7) == 0 && m_ship_x < o_x + 4500 - x1 && m_ship_x >= o_x - 4500 + x1 && m_ship_y < o_y + 5500 - y1 && m_ship_y >= o_y - 5500 + y1)
 				{
 					GameSystem.Write_OBJ_hn(my_nm, 1 + i);
 					SPR_GET_CV(i, 23, 23, 6);
@@ -2840,8 +2839,7 @@ namespace M_B_Re {
 						r += sin[(o_pr[8]-8)&127]*rt*25;
 						my -= sin[(o_pr[8]-8+32)&127]*rt*25;
 						SPR_GET_RET = true;
-						// This kind uses a 120,120 screen offset, not the 360,240 used elsewhere.
-						if (SpriteSystem.spr_get(0, 5, 0, 120 + o_x/500, 120 + o_y/500, 7, 120 + r/500, 120 + my/500, 0, 0xd00000) == -1) SPR_GET_RET = false;
+						if (SpriteSystem.spr_get(0, 5, 0, 360 + o_x/500, 240 + o_y/500, 7, 360 + r/500, 240 + my/500, 0, 0xd00000) == -1) SPR_GET_RET = false;
 						if (SPR_GET_RET) {
 							SpriteSystem.spr_f[SpriteSystem.spe] |= (0x10|0x08);
 							SpriteSystem.spr_pr[SpriteSystem.spe,4] = 255;
@@ -2851,7 +2849,7 @@ namespace M_B_Re {
 						r += sin[(o_pr[8]+8)&127]*rt*25;
 						my -= sin[(o_pr[8]+8+32)&127]*rt*25;
 						SPR_GET_RET = true;
-						if (SpriteSystem.spr_get(0, 5, 0, 120 + o_x/500, 120 + o_y/500, 7, 120 + r/500, 120 + my/500, 0, 0xd00000) == -1) SPR_GET_RET = false;
+						if (SpriteSystem.spr_get(0, 5, 0, 360 + o_x/500, 240 + o_y/500, 7, 360 + r/500, 240 + my/500, 0, 0xd00000) == -1) SPR_GET_RET = false;
 						if (SPR_GET_RET) {
 							SpriteSystem.spr_f[SpriteSystem.spe] |= (0x10|0x08);
 							SpriteSystem.spr_pr[SpriteSystem.spe,4] = 255;
@@ -2918,9 +2916,7 @@ namespace M_B_Re {
 					{
 						GameSystem.Write_OBJ_f(dx, 0);
 						if (sys_data[3] >= 2) {
-							// This reuses dx as the loop counter, so the outer scan over slots
-							// restarts from a different point after a hit.
-							for (dx = 0; dx < 6+rand(4); dx++) if (Get_OBJ3(0,4) != 0xffff)	{
+							for (cnt = 0; cnt < 6+rand(4); cnt++) if (Get_OBJ3(0,4) != 0xffff)	{
 								get_x = o_x;
 								get_y = o_y;
 								get_pr[1] = 4;
@@ -3413,12 +3409,10 @@ namespace M_B_Re {
 				o_hn = 0;
 				SPR_GET_RET = true;
 				rt = o_pr[12] % 15;
-				// Each channel fades from white toward the stage colour over a 15-step cycle. At
-				// rt 0 the channel is 255*30/15 = 510, which is more than 8 bits and runs into the
-				// next channel.
-				y1 = ((o_pr_ex[2] & 255) * rt / 15 + 255 * (30 - rt) / 15)
-					| (((o_pr_ex[2] >> 8) & 255) * rt / 15 + 255 * (30 - rt) / 15) << 8
-					| (((o_pr_ex[2] >> 16) & 255) * rt / 15 + 255 * (30 - rt) / 15) << 16;
+				// Each channel fades from white toward the stage colour over a 15-step cycle.
+				y1 = ((o_pr_ex[2] & 255) * rt / 15 + 255 * (15 - rt) / 15)
+					| (((o_pr_ex[2] >> 8) & 255) * rt / 15 + 255 * (15 - rt) / 15) << 8
+					| (((o_pr_ex[2] >> 16) & 255) * rt / 15 + 255 * (15 - rt) / 15) << 16;
 				if (SpriteSystem.spr_get(0, 5, 0, 360 + o_x/500, 240 + o_y/500, 7, 360 + o_pr_ex[0]/500, 240 + o_pr_ex[1]/500, 0, y1) == -1) SPR_GET_RET = false;
 				// A second line 2 pixels lower thickens the beam.
 				if (SpriteSystem.spr_get(0, 5, 0, 360 + o_x/500, 240 + o_y/500 + 2, 7, 360 + o_pr_ex[0]/500, 240 + o_pr_ex[1]/500 + 2, 0, y1) == -1) SPR_GET_RET = false;

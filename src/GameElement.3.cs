@@ -383,8 +383,8 @@ namespace M_B_Re {
             o_pr_ex[7] |= 1;
             for (int j = 0; j < joint_nm; j++) {
                 int ac = stage_tbl.Joint_init_pt[p_nm][j][0];
-                // If no object slot is free (65535), the piece is not created. The O_mem lines
-                // below still record get_nm and its id.
+                // If no object slot is free (65535), the piece is not created and its O_mem entry
+                // is cleared as a killed piece's is.
                 if (Get_OBJ3 (8, 500) != 65535) {
                     // Piece health is a per-mille share of the body's health. Stages whose type
                     // bit 0 is clear cut it further, to 80% when sys_data[1] is 0 and to about 83%
@@ -406,11 +406,12 @@ namespace M_B_Re {
                     get_pr[11] = stage_tbl.Joint_init_pt[p_nm][j][1];
                     get_pr[12] = stage_tbl.Joint_init_pt[p_nm][j][2];
                     Set_G_OBJ_Param(get_nm);
+                    // O_mem holds the piece index at 2*ac and its id at 2*ac+1. Index ac must stay
+                    // below 32, because 64 onward is used for joint vectors.
+                    O_mem[ac * 2 + 0] = get_nm;
+                    O_mem[ac * 2 + 1] = Read_OBJ_id (get_nm);
                 }
-                // O_mem holds the piece index at 2*ac and its id at 2*ac+1. Index ac must stay
-                // below 32, because 64 onward is used for joint vectors.
-                O_mem[ac * 2 + 0] = get_nm;
-                O_mem[ac * 2 + 1] = Read_OBJ_id (get_nm);
+                else O_mem[ac * 2 + 0] = O_mem[ac * 2 + 1] = 0;
             }
             return true;
         }

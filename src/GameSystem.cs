@@ -1411,7 +1411,7 @@ namespace M_B_Re {
 		/// Object types 98 and 99 shrink the horizontal box, and type 22 shrinks the vertical one.
 		/// </summary>
 		public static bool Hchk_OBJ(int x, int y, int l) {
-			int a, c, f, h, i;
+			int a, c, f, h, i, w;
 			bool j = false;
 			for(a = 0; a < MAX_OBJ; a++){
 				if((o_f[a] & 2) == 0) continue;
@@ -1421,10 +1421,10 @@ namespace M_B_Re {
 				i = 0;
 				if(o_pr[a, 8] == 22) i = -4000;
 
-				// If the shrink would leave no width, x is replaced by 1000. Because x is the
-				// parameter, the replacement stays in effect for every later object in the loop.
-				if(x - c <= 0) { x = 1000; c = 0; }
-				if(o_x[a] < o_x[nw_nm] + (x - c) && o_x[a] >= o_x[nw_nm] - (x - c) &&
+				// If the shrink would leave no width, 1000 is used for this object alone.
+				w = x - c;
+				if(w <= 0) w = 1000;
+				if(o_x[a] < o_x[nw_nm] + w && o_x[a] >= o_x[nw_nm] - w &&
 					o_y[a] < o_y[nw_nm] + (y - i) && o_y[a] >= o_y[nw_nm] - (y - i)){
 
 					// Each side stores the other's slot plus 1, so 0 means no hit.
@@ -1674,7 +1674,7 @@ namespace M_B_Re {
 				o_pr[o_nm, 2] = 256;
 				o_pr[o_nm, 5] = 1;
 				o_pr[o_nm, 8] = s;
-				o_pr_ex[o_nm, 2] = ((int)((c >> 16 & 255) * 0.9) << 16)  +((int)((c >> 9 & 255) * 0.8) << 8) + (int)((c & 255) * 0.9);
+				o_pr_ex[o_nm, 2] = ((int)((c >> 16 & 255) * 0.9) << 16)  +((int)((c >> 8 & 255) * 0.8) << 8) + (int)((c & 255) * 0.9);
 				int f;
 				o_pr_ex[o_nm, 1] = f = o_pr[o_nm, 2];
 				o_pr_ex[o_nm, 0] = f;
@@ -1712,8 +1712,8 @@ namespace M_B_Re {
 				AppMain.menu_cm = 2;
 			}else{
 				if((stage_tbl.stage_type[stage, 0] & 48) == 0){
-					if(max_sp != 0) score += my_sp / max_sp * 300;
-					if(max_hp != 0) score += o_h[my_nm] / max_hp * 500;
+					if(max_sp != 0) score += my_sp * 300 / max_sp;
+					if(max_hp != 0) score += o_h[my_nm] * 500 / max_hp;
 				}
 				AppMain.SYS_timer = -1;
 				if((stage_tbl.stage_type[stage, 0] & 64) != 0){

@@ -503,7 +503,6 @@ namespace M_B_Re
                                                           get_y = o_y + 2000;
                                                           get_ad = (100);
                                                           get_st[7] = 22283240;
-                                                          get_y = o_y;
                                                           get_pr[0] = 16;
                                                           Set_G_OBJ_Param( (short)get_nm );
                                                       }
@@ -850,12 +849,13 @@ namespace M_B_Re
 
                 if ( ( (o_pr_ex[3] & 1) == 0 ) && (AppMain.stage_clr_f == 0) && (AppMain.stage_first != 0) && (GameSystem.stage == AppMain.first_stg) && ( (o_pr[11] >= 15) && (o_pr[11] < 150) ) ) {
                 // Opening banner alpha: it rises 12 per frame over frames 20..39 (up to 228),
-                // holds at 255, then falls 12 per frame over 100..119, and is hidden from frame
-                // 150.
+                // holds at 255, then falls 12 per frame over 100..119, and is 0 before frame 20
+                // and from frame 120.
                 if ((o_pr[11] >= 20) && (o_pr[11] < 40)) s = (o_pr[11] - 20) * 12;
                     else {
                         s = (255);
                         if ((o_pr[11] >= 100) && (o_pr[11] < 120)) s = (255 - ((o_pr[11] - 100) * 12) );
+                        if ((o_pr[11] < 20) || (o_pr[11] >= 120)) s = 0;
                         }
 
                     SpriteSystem.spr_get( 0,0,3, 360 + o_x / 500 + 240, 240 + o_y / 500 - 120,  9 );
@@ -962,6 +962,8 @@ namespace M_B_Re
                             for (c = 0; c < (6 + rand(4)); c++) {
                                if ( Get_OBJ3(0,4) == 65535 ) { }
 							   else {
+                               get_x = o_x;
+                               get_y = o_y;
                                get_pr[1] = 4;
                                get_pr[2] = 15;
                                get_pr[8] = 64 + (((GameSystem.back_pr2) / (4000)));
@@ -1217,7 +1219,7 @@ namespace M_B_Re
 
                         case 1:
                             o_pr[9]--;
-                            o_x += o_pr[9] * 2400;
+                            o_y += o_pr[9] * 2400;
                             o_x -= (4000) + (o_pr[9] * 668);
                             if (o_pr[9] == 0) o_pr[8] = 2;
                             break;
@@ -1359,7 +1361,7 @@ namespace M_B_Re
                                 if ((stage_tbl.stage_type[GameSystem.stage, 0] & 32) == (0)) GameSystem.score += 1;
                                 GameSystem.Write_OBJ_f(c, 0);
                                 if (sys_data[3] >= 2) {
-                                    for (c = 0; c < (6 + rand(4)); c++) {
+                                    for (l = 0; l < (6 + rand(4)); l++) {
                                         if ( Get_OBJ3(0,4) == 65535 ) { } 
 										else{
                                         get_x = o_x;
@@ -1522,7 +1524,7 @@ namespace M_B_Re
                                     if ((stage_tbl.stage_type[GameSystem.stage, 0] & 32) == (0)) GameSystem.score += 1;
                                     GameSystem.Write_OBJ_f(c, 0);
                                     if (sys_data[3] >= 2) {
-                                        for (c = 0; c < (6 + rand(4)); c++) {
+                                        for (l = 0; l < (6 + rand(4)); l++) {
                                             if ( Get_OBJ3(0,4) == 65535 ) { } 
                                             else
                                             {

@@ -446,8 +446,8 @@ namespace M_B_Re
 					string srt = new string(srtI);
 					
 					ali = 12;
-					if(spr_pr[k, 2] == 1) ali = 16;
-					if(spr_pr[k, 2] == 2) ali = 24;
+					if(spr_pr[k, 1] == 1) ali = 16;
+					if(spr_pr[k, 1] == 2) ali = 24;
 					
 					// Half the glyph width, at 88% of the nominal size, is taken from x so that a
 					// single glyph is centred on its position. For size 1: 16 * 0.88 = 14, shift
@@ -461,8 +461,8 @@ namespace M_B_Re
 					srtI[0] = (char)spr_pr[k, 0];
 					
 					ali = 12;
-					if(spr_pr[k, 2] == 1) ali = 16;
-					if(spr_pr[k, 2] == 2) ali = 24;
+					if(spr_pr[k, 1] == 1) ali = 16;
+					if(spr_pr[k, 1] == 2) ali = 24;
 					
 					ali = (int)(ali * 0.88f);
 					AppMain.Draw_Text(spr_str[k], spr_x[k] + ali / 2, spr_y[k],

@@ -189,6 +189,7 @@ public class PlayTests : IDisposable
 		int t = GameSystem.e_timer;
 		Assert.Equal(1, AppMain.SYS_pause);
 		Assert.Contains("‐ PAUSE ‐", Game.Shown());
+		Assert.Contains("[R] EXIT", Game.Shown());
 		Game.Hold("", 20);
 		Assert.Equal(t, GameSystem.e_timer);
 		Game.Press("L");

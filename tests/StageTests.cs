@@ -87,4 +87,25 @@ public class StageTests
 			}
 		}
 	}
+
+	// A variant 4 bomber flies on and its HP bar goes after a hit; a pattern 2 turret's beams start at the turret.
+	[Fact]
+	public void BomberFliesOnAndTurretBeamsStartAtTheTurret()
+	{
+		StartFirstStage();
+		GameSystem.stoper = 1;
+		int b = Spawn(14, 150000, 60000, 400, 1, 2, 8, 4);
+		int t = Spawn(89, 50000, -60000, 800, 0, 2);
+		int x = GameSystem.Read_OBJ_x(b);
+		Func<bool> bar = () => Enumerable.Range(0, SpriteSystem.spe + 1).Any(k => SpriteSystem.spr_a[k] == 2
+			&& SpriteSystem.spr_pr[k, 2] == 0x30ff80 && SpriteSystem.spr_y[k] == 240 + GameSystem.Read_OBJ_y(b) / 500 - 32);
+		GameSystem.Write_OBJ_h(b, 300);
+		Game.Hold("", 2);
+		Assert.True(GameSystem.Read_OBJ_x(b) < x && bar());
+		// Its HP bar shows for a while after the hit, not for ever.
+		Game.Hold("", 30);
+		Assert.False(bar());
+		int sx = 64 + 360 + GameSystem.Read_OBJ_x(t) / 500, sy = 240 + GameSystem.Read_OBJ_y(t) / 500;
+		Assert.Contains(Enumerable.Range(0, SpriteSystem.spe + 1), k => SpriteSystem.spr_a[k] == 5 && SpriteSystem.spr_x[k] == sx && SpriteSystem.spr_y[k] == sy);
+	}
 }
